@@ -1,5 +1,5 @@
 using OrderPaySys.Sdk;
-using OrderPaySys.Sdk.UI;
+using OrderPaySys.Sdk.Ui;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
-using WindowsFormsApplication2.Properties;
+using St32MultiUpgrade.Properties;
 using System.Security.Principal;
 using System.Security.Cryptography;
 using System.Threading;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -10,7 +11,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Globalization;
 using File_HexToBin.HexAndBin;
-using Stm32UartISP;
 
 namespace WindowsFormsApplication2
 {
@@ -777,6 +777,83 @@ namespace WindowsFormsApplication2
                 UpdateStatusAnimationState();
             }
             catch { }
+        }
+
+        private void UpdateRowStatus(int row, Stm32UartISP.PortRunStatus status)
+        {
+            UpdateRowStatus(row, status, GetRowPercent(row));
+        }
+
+        private void UpdateRowStatus(int row, Stm32UartISP.PortRunStatus status, int percent)
+        {
+            UpdateRowStatus(row, GetStatusText(status), percent);
+        }
+
+        private static bool TryGetFileReadError(Stm32UartISP.ISP.Stm32Error.ErrorInfo info, out Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead error)
+        {
+            var code = info == null ? null : info.Error_code as Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read;
+            error = code == null ? default(Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead) : (Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead)(int)code;
+            return code != null;
+        }
+
+        private void ReportError(string kind, bool isEmpty, string fileName)
+        {
+            TrackEvent("error", "flow_id", _flowId ?? string.Empty, "error_type", kind, "firmware_empty", TrackBool(isEmpty), "firmware_name", fileName ?? string.Empty);
+        }
+
+        // Keys "flow|port|bucket" already sent, so each progress bucket goes out once per flow and port.
+        private readonly HashSet<string> _progressReported = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        private void TrackProgress(string flowId, string port, int bucket, long? totalBytes)
+        {
+            if (string.IsNullOrEmpty(flowId)) return;
+            lock (_progressReported)
+            {
+                if (!_progressReported.Add(flowId + "|" + port + "|" + bucket)) return;
+            }
+            TrackEvent("flash_progress", "flow_id", flowId, "port", port ?? string.Empty,
+                "bucket", bucket.ToString(CultureInfo.InvariantCulture),
+                "bytes_total", (totalBytes ?? 0).ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Reports a port's end through ReportPortResult: stopped, success when no failure status
+        /// is given, else failed with the message.
+        /// </summary>
+        private void RecordPortResultByRow(string flowId, int row, string port, int percent, bool stopped, string status, string message)
+        {
+            PortTaskInfo info;
+            if (string.IsNullOrEmpty(port) || !portTasks.TryGetValue(port, out info)) return;
+            info.LastPercent = percent;
+            string result = stopped ? "stopped" : (string.IsNullOrEmpty(status) ? "success" : "failed");
+            ReportPortResult(info, info.Isp, flowId, result, result == "failed" ? message : null);
+        }
+
+        private void AddPortLog(string port, string line)
+        {
+            PortTaskInfo info;
+            if (string.IsNullOrEmpty(port) || !portTasks.TryGetValue(port, out info)) return;
+            lock (info.Logs)
+            {
+                info.Logs.Add("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + line);
+            }
+        }
+
+        private void ReportPortComplete(string port)
+        {
+            AddPortLog(port, "Done");
+        }
+
+        private void ReportDeviceReply(string port, string hex)
+        {
+            AddPortLog(port, "RX " + hex);
+        }
+
+        private static long ElapsedPortMs(PortTaskInfo info)
+        {
+            if (info == null || info.StartedAtUtc == DateTime.MinValue) return 0;
+            long ms = (long)(DateTime.UtcNow - info.StartedAtUtc).TotalMilliseconds;
+            return ms >= 0 ? ms : 0;
         }
 
         private void StopPort(string port)

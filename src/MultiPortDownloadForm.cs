@@ -1,4 +1,3 @@
-using OrderPayClientSample;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
