@@ -565,6 +565,7 @@ namespace WindowsFormsApplication2
                     info.Isp.PortStateChangedEnable = false;
                     info.Isp.Upload_Fireware_size = firmware.Length;
                     info.Isp.IsTelemetrySentryEnabled = true;
+                    info.Isp.BootPinMapping = _bootPinMapping;
                     info.Isp.DeviceReplyObserved += (replyHex) => ReportDeviceReply(portName, replyHex);
                     info.Isp.PropCertUploadingCallback = (percent) =>
                     {
@@ -709,9 +710,8 @@ namespace WindowsFormsApplication2
                     portStatus = "failed";
                     portError = ex.Message ?? "Upgrade failed";
                     AppendLog($"[{portName}] Error: {ex.Message}");
-                    // The row status is set to Completed even on failure. The failure itself is
-                    // shown through the error cell, which gets the ErrorPrefix text.
-                    UpdateRowStatus(info.RowIndex, Stm32UartISP.PortRunStatus.Completed);
+                    // The row shows Failed, and the error cell gets the ErrorPrefix text.
+                    UpdateRowStatus(info.RowIndex, T("StatusFailed"), GetRowPercent(info.RowIndex));
                     UpdateRowError(info.RowIndex, T("ErrorPrefix") + ex.Message);
                     try
                     {
