@@ -10,7 +10,7 @@ namespace WindowsFormsApplication2
         NlBe, FrCa, CsCz, FiFi, ZhHk, HeIl, MsMy, MtMt, ArMa, FilPh, SvSe, DeCh
     }
 
-    internal static class UiTexts
+    internal static partial class UiTexts
     {
         // Codes in UiLanguage order; each one parses back to the same language choice.
         private static readonly string[] Codes =
@@ -143,6 +143,8 @@ TooltipAddrEdit=Double-click to set the flash address (hex). Empty: the address 
                 texts[i] = lines[i].Substring(separator + 1);
             }
             Tables[UiLanguage.EnUs] = texts;
+            for (int i = 0; i < Translations.Length; i++)
+                Tables[(UiLanguage)(i + 1)] = SplitTable(Translations[i]);
         }
 
         private static string[] SplitTable(string table)
@@ -198,6 +200,7 @@ TooltipAddrEdit=Double-click to set the flash address (hex). Empty: the address 
                 case UiLanguage.Ja: return "Yu Gothic UI";
                 case UiLanguage.Ko: return "Malgun Gothic";
                 case UiLanguage.Hi: return "Nirmala UI";
+                // Segoe UI carries Latin, Cyrillic, Arabic and Hebrew.
                 default: return "Segoe UI";
             }
         }
