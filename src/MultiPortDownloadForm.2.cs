@@ -811,6 +811,7 @@ namespace WindowsFormsApplication2
             {
                 if (!_progressReported.Add(flowId + "|" + port + "|" + bucket)) return;
             }
+            AddPortLog(port, "progress " + bucket + "%");
             TrackEvent("flash_progress", "flow_id", flowId, "port", port ?? string.Empty,
                 "bucket", bucket.ToString(CultureInfo.InvariantCulture),
                 "bytes_total", (totalBytes ?? 0).ToString(CultureInfo.InvariantCulture));
@@ -1060,6 +1061,9 @@ namespace WindowsFormsApplication2
 
             // Lines are stamped with local wall-clock time, with seconds but no date.
             tbLog.AppendText(DateTime.Now.ToString("HH:mm:ss") + " " + s + Environment.NewLine);
+            // A line that starts with "[port]" belongs to that port's log too.
+            if (s != null && s.StartsWith("[") && s.IndexOf(']') > 1)
+                AddPortLog(s.Substring(1, s.IndexOf(']') - 1), s.Substring(s.IndexOf(']') + 1).Trim());
 
             // If the log line contains a port prefix and "Error:", write it to the row's error field
             try

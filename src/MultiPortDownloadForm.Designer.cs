@@ -404,6 +404,7 @@ namespace WindowsFormsApplication2
             //
             this.btnStart.Anchor = AnchorStyles.Left;
             this.btnStart.AutoSize = true;
+            this.btnStart.Enabled = false;
             this.btnStart.Margin = new Padding(0, 0, 10, 0);
             this.btnStart.MinimumSize = new Size(120, 36);
             this.btnStart.Name = "btnStart";
@@ -545,12 +546,14 @@ namespace WindowsFormsApplication2
             //
             this.colStop.FlatStyle = FlatStyle.Flat;
             this.colStop.Name = "colStop";
+            this.colStop.UseColumnTextForButtonValue = true;
             this.colStop.Width = 80;
             //
             // colLog
             //
             this.colLog.FlatStyle = FlatStyle.Flat;
             this.colLog.Name = "colLog";
+            this.colLog.UseColumnTextForButtonValue = true;
             this.colLog.Width = 80;
             //
             // lblLogTitle

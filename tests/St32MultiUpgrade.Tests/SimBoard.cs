@@ -13,17 +13,19 @@ namespace St32MultiUpgrade.Tests
     {
         private readonly Process _socat;
         private readonly Process _sim;
+        private readonly string _device;
 
-        public SimBoard(string dir, string name, string options = "")
+        /// <param name="portDir">where the program's end goes; /dev puts it in the port listing</param>
+        public SimBoard(string dir, string name, string options = "", string portDir = null)
         {
-            Port = Path.Combine(dir, name);
-            FlashFile = Port + ".flash";
-            string device = Port + ".board";
-            _socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + device) { UseShellExecute = false });
-            for (int i = 0; i < 100 && !(File.Exists(Port) && File.Exists(device)); i++)
+            Port = Path.Combine(portDir ?? dir, name);
+            FlashFile = Path.Combine(dir, name + ".flash");
+            _device = Path.Combine(dir, name + ".board");
+            _socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + _device) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !(File.Exists(Port) && File.Exists(_device)); i++)
                 Thread.Sleep(50);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Stm32BootSim.exe");
-            _sim = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + device + " --flash-file " + FlashFile + " " + options)
+            _sim = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + _device + " --flash-file " + FlashFile + " " + options)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -57,6 +59,9 @@ namespace St32MultiUpgrade.Tests
                 try { p.Kill(); p.WaitForExit(5000); } catch { }
                 p.Dispose();
             }
+            // A killed socat leaves its links behind; a stale one would still be listed as a port.
+            File.Delete(Port);
+            File.Delete(_device);
         }
 
         /// <summary>
