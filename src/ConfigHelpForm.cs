@@ -40,29 +40,13 @@ namespace WindowsFormsApplication2
         {
             _mapping = current;
 
-            Text = strings.WindowTitle;
-            Font = _font;
-            BackColor = UiTheme.WindowBack;
-            ForeColor = UiTheme.TextPrimary;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            ClientSize = new Size(UiTheme.Scale(480), UiTheme.Scale(330));
+            ThemedDialog.ApplyStyle(this, strings.WindowTitle, _font, new Size(UiTheme.Scale(480), UiTheme.Scale(330)));
+            TableLayoutPanel layout = ThemedDialog.CreateLayout();
 
-            TableLayoutPanel layout = new TableLayoutPanel
-            {
-                Dock = DockStyle.Fill,
-                Padding = new Padding(UiTheme.Scale(16)),
-                ColumnCount = 1
-            };
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-
-            Label wiring = AddLabel(layout, strings.WiringCaption, UiTheme.TextPrimary);
+            Label wiring = ThemedDialog.AddLabel(layout, strings.WiringCaption, UiTheme.TextPrimary);
             wiring.BackColor = UiTheme.CardBack;
             wiring.Padding = new Padding(UiTheme.Scale(8));
-            AddLabel(layout, strings.MappingCaption, UiTheme.TextPrimary).Font = _captionFont;
+            ThemedDialog.AddLabel(layout, strings.MappingCaption, UiTheme.TextPrimary).Font = _captionFont;
 
             string[] texts = { strings.MappingDefault, strings.MappingSwapped, strings.MappingNone };
             _radios = new RadioButton[texts.Length];
@@ -89,7 +73,7 @@ namespace WindowsFormsApplication2
                 layout.Controls.Add(radio);
             }
 
-            AddLabel(layout, strings.Note, UiTheme.TextSecondary).Margin = new Padding(0, UiTheme.Scale(10), 0, UiTheme.Scale(10));
+            ThemedDialog.AddLabel(layout, strings.Note, UiTheme.TextSecondary).Margin = new Padding(0, UiTheme.Scale(10), 0, UiTheme.Scale(10));
 
             FlatButton closeButton = new FlatButton
             {
@@ -119,20 +103,6 @@ namespace WindowsFormsApplication2
         {
             get { return _mapping; }
             set { _radios[(int)value].Checked = true; }
-        }
-
-        private static Label AddLabel(TableLayoutPanel layout, string text, Color color)
-        {
-            Label label = new Label
-            {
-                Text = text,
-                ForeColor = color,
-                AutoSize = true,
-                Anchor = AnchorStyles.Left | AnchorStyles.Right,
-                Margin = new Padding(0, 0, 0, UiTheme.Scale(10))
-            };
-            layout.Controls.Add(label);
-            return label;
         }
 
         protected override void Dispose(bool disposing)

@@ -40,34 +40,18 @@ namespace WindowsFormsApplication2
             _seenPorts = new HashSet<string>(baselinePorts, StringComparer.OrdinalIgnoreCase);
             _timer.Tick += delegate { PollPorts(); };
 
-            Text = strings.WindowTitle;
-            Font = _font;
-            BackColor = UiTheme.WindowBack;
-            ForeColor = UiTheme.TextPrimary;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            ClientSize = new Size(UiTheme.Scale(460), UiTheme.Scale(320));
+            ThemedDialog.ApplyStyle(this, strings.WindowTitle, _font, new Size(UiTheme.Scale(460), UiTheme.Scale(320)));
+            TableLayoutPanel layout = ThemedDialog.CreateLayout();
 
-            TableLayoutPanel layout = new TableLayoutPanel
-            {
-                Dock = DockStyle.Fill,
-                Padding = new Padding(UiTheme.Scale(16)),
-                ColumnCount = 1
-            };
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-
-            Label heading = AddLabel(layout, strings.Heading, UiTheme.TextPrimary);
+            Label heading = ThemedDialog.AddLabel(layout, strings.Heading, UiTheme.TextPrimary);
             heading.Font = _headingFont;
-            AddLabel(layout, strings.Steps, UiTheme.TextSecondary);
-            _portsLabel = AddLabel(layout, strings.EmptyHint, UiTheme.TextPrimary);
+            ThemedDialog.AddLabel(layout, strings.Steps, UiTheme.TextSecondary);
+            _portsLabel = ThemedDialog.AddLabel(layout, strings.EmptyHint, UiTheme.TextPrimary);
             _portsLabel.BackColor = UiTheme.CardBack;
             _portsLabel.Padding = new Padding(UiTheme.Scale(8));
             _portsLabel.AutoSize = false;
             _portsLabel.Dock = DockStyle.Fill;
-            _addedLabel = AddLabel(layout, string.Format(strings.AddedCountFormat, 0), UiTheme.Accent);
+            _addedLabel = ThemedDialog.AddLabel(layout, string.Format(strings.AddedCountFormat, 0), UiTheme.Accent);
 
             FlatButton stopButton = new FlatButton
             {
@@ -92,20 +76,6 @@ namespace WindowsFormsApplication2
         }
 
         internal int AddedCount { get; private set; }
-
-        private static Label AddLabel(TableLayoutPanel layout, string text, Color color)
-        {
-            Label label = new Label
-            {
-                Text = text,
-                ForeColor = color,
-                AutoSize = true,
-                Anchor = AnchorStyles.Left | AnchorStyles.Right,
-                Margin = new Padding(0, 0, 0, UiTheme.Scale(10))
-            };
-            layout.Controls.Add(label);
-            return label;
-        }
 
         internal void PollPorts()
         {

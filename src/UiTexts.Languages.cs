@@ -2,8 +2,8 @@ namespace WindowsFormsApplication2
 {
     internal static partial class UiTexts
     {
-        // One table a language, in UiLanguage order after English: the texts one a line, in the
-        // order of the English table.
+        // One table a language, in UiLanguage order from Spanish (Spain) to Swedish, the texts one
+        // a line in the order of the English table; Swiss German is derived from German.
         private static readonly string[] Translations =
         {
             // es-ES
@@ -2735,112 +2735,7 @@ Stoppad
 Fel
 Export
 Varning
-Dubbelklicka för att ange flashadressen (hex). Tom: adressen från filen.",
-            // de-CH
-            @"
-Konto
-Anmelden
-Nach dem Flashen starten
-Baudrate
-STM32 Multi-Port-Flasher
-Durchsuchen…
-Verlauf löschen
-Verdrahtungshilfe
-Schliessen
-Exportieren
-Nein
-Protokoll
-Ja
-USB-UART-Adapter anschliessen, dann Aktualisieren oder Überwachen drücken.
-Keine seriellen Ports gefunden
-Fehler: 
-Protokolle exportieren
-Firmware
-Flash-Adresse
-Die Boards müssen im STM32-System-Bootloader sein (BOOT0 auf High).
-An {0} schreiben
-Edition: {0}
-{0} öffnen
-Version {0}
-STM32 Multi-Port-Flasher
-Beim vollständigen Löschen wird der gesamte Flash gelöscht, auch alle dort gespeicherten Daten. Fortfahren?
-Chip vollständig löschen
-Schliessen
-Welche Adapterleitung steuert RESET und BOOT0?
-DTR → RESET, RTS → BOOT0
-Keine: BOOT0 setzen und Reset von Hand
-RTS → RESET, DTR → BOOT0
-Pegel von 3.3 V verwenden. Ohne DTR/RTS-Verdrahtung BOOT0 auf High halten und vor Starten Reset drücken.
-Adapter-TXD → MCU-RX (PA10), Adapter-RXD → MCU-TX (PA9), GND → GND.
-#
-Info
-Keine Antwort vom Bootloader: Verdrahtung, BOOT0 und Reset prüfen.
-Sprache
-Automatisch
-Hinzugefügt: {0}
-Aktuelle Ports: {0}
-Noch kein serieller Port.
-Warte auf neue serielle Ports
-Überwachen
-1. Adapter nacheinander anschliessen.\n2. Jeder neue Port wird zur Liste hinzugefügt.\n3. Zum Schluss Stopp drücken.
-Stopp
-Auf neue Ports warten
-Protokoll
-Serielle Ports konnten nicht ermittelt werden: {0}
-Initialisierung fehlgeschlagen: {0}
-Warte auf neue Ports…
-Überwachung beendet, {0} Port(s) in der Liste.
-Firmware konnte nicht geladen werden: {0}
-Dateiverlauf konnte nicht gelesen werden: {0}
-Einstellungen konnten nicht gelesen werden: {0}
-Firmware geladen: {0} Bytes ab 0x{1}
-Rohdatei geladen: {0} Bytes
-Port hinzugefügt: {0}
-[{0}] Fertig
-[{0}] Fehler: {1}
-[{0}] Fehlgeschlagen: {1}
-[{0}] Start fehlgeschlagen
-Dateiverlauf konnte nicht gespeichert werden: {0}
-Einstellungen konnten nicht gespeichert werden: {0}
-[{0}] Wird gestartet
-Flash-Adresse vom Benutzer gesetzt: 0x{0}
-Bitte zuerst eine Firmware-Datei auswählen.
-Verlauf konnte nicht gelöscht werden: 
-Export fehlgeschlagen: 
-Gespeichert unter 
-Dateiverlauf gelöscht.
-Bitte eine gültige Baudrate eingeben.
-Bitte warten, bis alle Downloads beendet sind.
-Anmeldung abgebrochen.
-Bitte vor dem Flashen anmelden.
-Keine seriellen Ports in der Liste.
-Kontodienst nicht verfügbar: {0}
-Bitte mindestens einen Port auswählen.
-Sitzung abgelaufen, bitte erneut anmelden.
-Download konnte nicht gestartet werden.
-Vom Benutzer gestoppt.
-Flashen abgeschlossen.
-Port
-{0} Port(s)
-Fortschritt
-Aktualisieren
-Protokoll
-Serielle Ports
-Starten
-Status
-Fertig
-Wird übertragen
-Fehlgeschlagen
-Bereit
-Startet neu
-Gestoppt
-Stopp
-Alle stoppen
-Gestoppt
-Fehler
-Export
-Warnung
-Doppelklicken, um die Flash-Adresse (hex) festzulegen. Leer: Adresse aus der Datei."
+Dubbelklicka för att ange flashadressen (hex). Tom: adressen från filen."
         };
     }
 }

@@ -145,6 +145,8 @@ TooltipAddrEdit=Double-click to set the flash address (hex). Empty: the address 
             Tables[UiLanguage.EnUs] = texts;
             for (int i = 0; i < Translations.Length; i++)
                 Tables[(UiLanguage)(i + 1)] = SplitTable(Translations[i]);
+            // Swiss Standard German is German spelt with ss for ß.
+            Tables[UiLanguage.DeCh] = Array.ConvertAll(Tables[UiLanguage.DeDe], text => text.Replace("ß", "ss"));
         }
 
         private static string[] SplitTable(string table)
