@@ -13,24 +13,12 @@ namespace St32MultiUpgrade.Tests
     /// <summary>
     /// The download engine against simulated boards, through Load_Application_File as the form calls it.
     /// </summary>
-    public class EngineTests : IDisposable
+    public class EngineTests : TempFolderTest
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
-
-        public EngineTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         private CFileHexBin LoadHex(byte[] image, uint address)
         {
             var loader = new CFileHexBin();
-            Assert.True(loader.Loading_OpenUpdataFile(SimBoard.WriteHex(Path.Combine(_dir, "fw.hex"), image, address)));
+            Assert.True(loader.Loading_OpenUpdataFile(SimBoard.WriteHex(Path.Combine(Folder, "fw.hex"), image, address)));
             return loader;
         }
 
@@ -40,7 +28,7 @@ namespace St32MultiUpgrade.Tests
             // 3000 bytes from 0x08000400 cover pages 1 to 3 of 1 KB; page 0 and page 4 stay unerased.
             byte[] image = SimBoard.RandomImage(3000, 1);
             CFileHexBin hex = LoadHex(image, 0x08000400);
-            using (var board = new SimBoard(_dir, "b0"))
+            using (var board = new SimBoard(Folder, "b0"))
             {
                 var isp = new Stm32UartISP();
                 int lastPercent = -1;
@@ -62,7 +50,7 @@ namespace St32MultiUpgrade.Tests
         {
             byte[] image = SimBoard.RandomImage(5000, 2);
             CFileHexBin hex = LoadHex(image, 0x08000000);
-            using (var board = new SimBoard(_dir, "b1", "--ext-erase"))
+            using (var board = new SimBoard(Folder, "b1", "--ext-erase"))
             {
                 var isp = new Stm32UartISP();
 
@@ -77,7 +65,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public async Task SilentBoardFailsAtSync()
         {
-            using (var board = new SimBoard(_dir, "b2", "--silent"))
+            using (var board = new SimBoard(Folder, "b2", "--silent"))
             {
                 var isp = new Stm32UartISP();
 
@@ -93,7 +81,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public async Task ClearingIsRunDownloadMidRunStops()
         {
-            using (var board = new SimBoard(_dir, "b3", "--delay-ms 50"))
+            using (var board = new SimBoard(Folder, "b3", "--delay-ms 50"))
             {
                 var isp = new Stm32UartISP();
                 bool stopCallback = false;

@@ -6,23 +6,11 @@ using Xunit;
 
 namespace St32MultiUpgrade.Tests
 {
-    public class HexLoaderTests : IDisposable
+    public class HexLoaderTests : TempFolderTest
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "hexloader-" + Guid.NewGuid().ToString("N"));
-
-        public HexLoaderTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         private string Write(string name, string text)
         {
-            string path = Path.Combine(_dir, name);
+            string path = Path.Combine(Folder, name);
             File.WriteAllText(path, text);
             return path;
         }
@@ -61,7 +49,7 @@ namespace St32MultiUpgrade.Tests
         public void BinIsTheFileAtFlashStartAndOtherExtensionsAreRefused()
         {
             byte[] bytes = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
-            string bin = Path.Combine(_dir, "fw.BIN");
+            string bin = Path.Combine(Folder, "fw.BIN");
             File.WriteAllBytes(bin, bytes);
             var loader = new CFileHexBin();
 

@@ -11,20 +11,14 @@ using static St32MultiUpgrade.Tests.FormHarness;
 
 namespace St32MultiUpgrade.Tests
 {
-    public class LanguageTests : IDisposable
+    public class LanguageTests : TempFolderTest
     {
         private static readonly string[] StatusKeys = { "StatusIdle", "StatusDownloading", "StatusRestarting", "StatusDone", "StatusFailed", "StatusStopped" };
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "lang-" + Guid.NewGuid().ToString("N"));
 
-        public LanguageTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             UiTexts.SetLanguage(UiLanguage.EnUs);
-            Directory.Delete(_dir, true);
+            base.Dispose();
         }
 
         private static string Placeholders(string text)
@@ -59,7 +53,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void ChoosingALanguageRelabelsTheWindowAndItsStatusCells()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Call(form, "ResetPortListForListen");
                 Call(form, "AddListenedPort", "/tmp/no-such-port");
@@ -85,13 +79,13 @@ namespace St32MultiUpgrade.Tests
             foreach (object value in Enum.GetValues(choice))
                 Assert.Equal(value, parse.Invoke(null, new[] { key.Invoke(null, new[] { value }) }));
 
-            using (var first = NewForm(_dir))
+            using (var first = NewForm(Folder))
             {
                 Field<ComboBox>(first, "cmbLanguage").SelectedIndex = 27;
                 first.Close();
             }
-            Assert.Contains("Language=sv-SE", File.ReadAllLines(Path.Combine(_dir, "Stm32MultiComPortUpgrade", "settings.ini")));
-            using (var second = NewForm(_dir))
+            Assert.Contains("Language=sv-SE", File.ReadAllLines(Path.Combine(Folder, "Stm32MultiComPortUpgrade", "settings.ini")));
+            using (var second = NewForm(Folder))
             {
                 Assert.Equal(27, Field<ComboBox>(second, "cmbLanguage").SelectedIndex);
                 Assert.Equal(UiLanguage.SvSe, Field<UiLanguage>(second, "_language"));

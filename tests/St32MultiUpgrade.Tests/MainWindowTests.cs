@@ -12,27 +12,20 @@ namespace St32MultiUpgrade.Tests
     /// <summary>
     /// The main window's jobs, through its handlers on a form built as Program.Main builds it.
     /// </summary>
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests : TempFolderTest
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "main-" + Guid.NewGuid().ToString("N"));
-
         public MainWindowTests()
         {
-            Directory.CreateDirectory(Path.Combine(_dir, "Stm32MultiComPortUpgrade"));
+            Directory.CreateDirectory(Path.Combine(Folder, "Stm32MultiComPortUpgrade"));
         }
 
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
+        private string SettingsFile => Path.Combine(Folder, "Stm32MultiComPortUpgrade", "settings.ini");
 
-        private string SettingsFile => Path.Combine(_dir, "Stm32MultiComPortUpgrade", "settings.ini");
-
-        private string HistoryFile => Path.Combine(_dir, "Stm32MultiComPortUpgrade", "firmware_history.txt");
+        private string HistoryFile => Path.Combine(Folder, "Stm32MultiComPortUpgrade", "firmware_history.txt");
 
         private string NewFile(string name, byte[] bytes = null)
         {
-            string path = Path.Combine(_dir, name);
+            string path = Path.Combine(Folder, name);
             File.WriteAllBytes(path, bytes ?? new byte[] { 1 });
             return path;
         }
@@ -54,12 +47,14 @@ namespace St32MultiUpgrade.Tests
                 Call(form, "AddListenedPort", board.Port);
         }
 
-        // Starts a download and waits until this Start's batch result is out.
+        // Starts a download and waits until this Start's batch result is out and the rows and
+        // buttons have taken their final state (the last updates are posted after the result).
         private void StartAndWait(Form form, int batch = 1)
         {
             Click(form, "BtnStart_Click");
-            Assert.True(PumpUntil(() => Events(_dir).Count(e => e.StartsWith("flash_batch_result\t")) >= batch));
-            Assert.True(PumpUntil(() => Field<Button>(form, "btnRefresh").Enabled));
+            Assert.True(PumpUntil(() => Events(Folder).Count(e => e.StartsWith("flash_batch_result\t")) >= batch));
+            Assert.True(PumpUntil(() => Field<Button>(form, "btnRefresh").Enabled
+                && Grid(form).Rows.Cast<DataGridViewRow>().All(r => Convert.ToString(r.Cells["colStatus"].Value) != "Downloading")));
         }
 
         private static object PortTask(Form form, string port)
@@ -68,13 +63,38 @@ namespace St32MultiUpgrade.Tests
         }
 
         [Fact]
+        public void StartFlashesTwoBoardsToDoneAndReportsTheBatch()
+        {
+            byte[] image = SimBoard.RandomImage(6000, 4);
+            using (var board0 = new SimBoard(Folder, "p0"))
+            using (var board1 = new SimBoard(Folder, "p1", "--ext-erase"))
+            using (var form = NewForm(Folder))
+            {
+                SignIn(form);
+                UsePorts(form, board0, board1);
+                Field<ComboBox>(form, "tbFile").Text = SimBoard.WriteHex(Path.Combine(Folder, "app.hex"), image, 0x08000000);
+
+                StartAndWait(form);
+
+                Assert.Equal(new[] { "Done", "Done" }, new[] { Cell(form, 0, "colStatus"), Cell(form, 1, "colStatus") });
+                Assert.Equal("100%", Cell(form, 0, "colProgress"));
+                Assert.Equal(image, board0.Flash(0x08000000, image.Length));
+                Assert.Equal(image, board1.Flash(0x08000000, image.Length));
+                string[] events = Events(Folder);
+                Assert.Single(events, e => e.StartsWith("flash_start\t"));
+                Assert.Equal(2, events.Count(e => e.StartsWith("flash_port_result\t") && e.Contains("\tresult=success\t")));
+                Assert.Single(events, e => e.StartsWith("flash_batch_result\t") && e.Contains("\tsuccess_count=2\t"));
+            }
+        }
+
+        [Fact]
         public void StartReadsSettingsAndHistoryAndListsThePorts()
         {
             string firmware = NewFile("a.bin");
             File.WriteAllLines(SettingsFile, new[] { "# saved", "Baud=57600", "FlashAddr=8000400", "AutoRestart=false", "BootPinMapping=Swapped" });
             File.WriteAllLines(HistoryFile, new[] { firmware, NewFile("b.bin") });
-            using (var board = new SimBoard(_dir, "ttyUSB97", "", "/dev"))
-            using (var form = NewForm(_dir))
+            using (var board = new SimBoard(Folder, "ttyUSB97", "", "/dev"))
+            using (var form = NewForm(Folder))
             {
                 Assert.Equal("57600", Field<ComboBox>(form, "nudBaud").Text);
                 Assert.Equal("8000400", Field<TextBox>(form, "tbAddr").Text);
@@ -90,7 +110,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void StartIsEnabledOnlyWhileSignedIn()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 var start = Field<Button>(form, "btnStart");
                 Assert.False(start.Enabled);
@@ -108,10 +128,10 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void RefreshListsABoardAddedAfterStartNumberedFromOne()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Assert.DoesNotContain("/dev/ttyUSB96", Ports(form));
-                using (new SimBoard(_dir, "ttyUSB96", "", "/dev"))
+                using (new SimBoard(Folder, "ttyUSB96", "", "/dev"))
                 {
                     Click(form, "BtnRefresh_Click");
 
@@ -124,7 +144,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void ListenPassesEachNewPortOnceAndTheFormCountsWhatItAccepted()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Call(form, "ResetPortListForListen");
                 Assert.True((bool)Call(form, "AddListenedPort", "/tmp/port-a"));
@@ -133,14 +153,14 @@ namespace St32MultiUpgrade.Tests
                 Call(form, "FinishPortListening");
 
                 Assert.Equal("2 port(s)", Field<Label>(form, "lblPortsCount").Text);
-                Assert.Contains(Events(_dir), e => e.StartsWith("port_scan\t") && e.Contains("\tport_count=2\ttrigger=listen\t"));
+                Assert.Contains(Events(Folder), e => e.StartsWith("port_scan\t") && e.Contains("\tport_count=2\ttrigger=listen\t"));
                 AssertNumberedFromOne(form);
             }
 
             var passed = new System.Collections.Generic.List<string>();
             using (var dialog = new PortListenForm(new PortListenStrings { CurrentPortsFormat = "{0}", AddedCountFormat = "{0}", EmptyHint = "-" },
                 System.IO.Ports.SerialPort.GetPortNames(), port => { passed.Add(port); return true; }))
-            using (new SimBoard(_dir, "ttyUSB95", "", "/dev"))
+            using (new SimBoard(Folder, "ttyUSB95", "", "/dev"))
             {
                 dialog.PollPorts();
                 dialog.PollPorts();
@@ -153,13 +173,13 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void HistoryKeepsTheTenNewestExistingFilesWithoutCaseRepeats()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 var files = Field<ComboBox>(form, "tbFile");
                 string[] paths = Enumerable.Range(0, 12).Select(i => NewFile("fw" + i + ".bin")).ToArray();
                 foreach (string path in paths)
                     Call(form, "AddFileHistory", path);
-                Call(form, "AddFileHistory", Path.Combine(_dir, "missing.bin"));
+                Call(form, "AddFileHistory", Path.Combine(Folder, "missing.bin"));
 
                 Assert.Equal(paths.Reverse().Take(10), files.Items.Cast<string>());
                 Assert.Equal(files.Items.Cast<string>(), File.ReadAllLines(HistoryFile));
@@ -179,7 +199,7 @@ namespace St32MultiUpgrade.Tests
         public void SettingsAreSavedOnCloseAndShownAgainAndABadMappingReadsAsDefault()
         {
             string firmware = NewFile("c.hex");
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Field<ComboBox>(form, "nudBaud").Text = "38400";
                 Field<TextBox>(form, "tbAddr").Text = "8001000";
@@ -190,7 +210,7 @@ namespace St32MultiUpgrade.Tests
             }
             Assert.Equal(new[] { "Language=Auto", "Firmware=" + firmware, "Baud=38400", "FlashAddr=8001000", "AutoRestart=false", "BootPinMapping=None" },
                 File.ReadAllLines(SettingsFile));
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Assert.Equal("38400", Field<ComboBox>(form, "nudBaud").Text);
                 Assert.Equal("8001000", Field<TextBox>(form, "tbAddr").Text);
@@ -202,7 +222,7 @@ namespace St32MultiUpgrade.Tests
             foreach (string bad in new[] { "7", "Sideways" })
             {
                 File.WriteAllText(SettingsFile, "BootPinMapping=" + bad + "\n");
-                using (var form = NewForm(_dir))
+                using (var form = NewForm(Folder))
                     Assert.Equal(DtrRtsMapping.Default, Field<DtrRtsMapping>(form, "_bootPinMapping"));
             }
         }
@@ -210,8 +230,8 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void AMappingChosenInConfigHelpIsSavedAtOnceAndReachesTheNextDownload()
         {
-            using (var board = new SimBoard(_dir, "c0"))
-            using (var form = NewForm(_dir))
+            using (var board = new SimBoard(Folder, "c0"))
+            using (var form = NewForm(Folder))
             {
                 SignIn(form);
                 bool savedWhileOpen = false;
@@ -243,8 +263,8 @@ namespace St32MultiUpgrade.Tests
         public void ATypedFlashAddressOverridesTheFilesAddressAndTextThatIsNotHexIsIgnored()
         {
             byte[] image = SimBoard.RandomImage(2048, 6);
-            using (var board = new SimBoard(_dir, "a0"))
-            using (var form = NewForm(_dir))
+            using (var board = new SimBoard(Folder, "a0"))
+            using (var form = NewForm(Folder))
             {
                 SignIn(form);
                 UsePorts(form, board);
@@ -254,7 +274,7 @@ namespace St32MultiUpgrade.Tests
                 address.Text = "8000800";
                 StartAndWait(form, 1);
                 Assert.Equal(image, board.Flash(0x08000800, image.Length));
-                Assert.Contains(Events(_dir), e => e.StartsWith("flash_start\t") && e.Contains("\tfirmware_addr=0x08000800\t") && e.Contains("\taddr_override=true\t"));
+                Assert.Contains(Events(Folder), e => e.StartsWith("flash_start\t") && e.Contains("\tfirmware_addr=0x08000800\t") && e.Contains("\taddr_override=true\t"));
 
                 address.Text = "not hex";
                 StartAndWait(form, 2);
@@ -266,9 +286,9 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void StopPortStopsOneBoardAndStopAllStopsTheRestAndUnlocksTheButtons()
         {
-            using (var board0 = new SimBoard(_dir, "s0", "--delay-ms 40"))
-            using (var board1 = new SimBoard(_dir, "s1", "--delay-ms 40"))
-            using (var form = NewForm(_dir))
+            using (var board0 = new SimBoard(Folder, "s0", "--delay-ms 40"))
+            using (var board1 = new SimBoard(Folder, "s1", "--delay-ms 40"))
+            using (var form = NewForm(Folder))
             {
                 SignIn(form);
                 UsePorts(form, board0, board1);
@@ -278,12 +298,12 @@ namespace St32MultiUpgrade.Tests
                 Assert.False(Field<Button>(form, "btnRefresh").Enabled);
 
                 Call(form, "StopPort", board0.Port);
-                Assert.True(PumpUntil(() => Events(_dir).Any(e => e.StartsWith("flash_port_result\t") && e.Contains("\tport=" + board0.Port + "\tresult=stopped\t"))));
+                Assert.True(PumpUntil(() => Events(Folder).Any(e => e.StartsWith("flash_port_result\t") && e.Contains("\tport=" + board0.Port + "\tresult=stopped\t"))));
                 Assert.True(PumpUntil(() => Cell(form, 0, "colStatus") == "Stopped"));
                 Assert.Equal("Downloading", Cell(form, 1, "colStatus"));
 
                 Call(form, "StopAll");
-                Assert.True(PumpUntil(() => Events(_dir).Any(e => e.StartsWith("flash_batch_result\t") && e.Contains("\tstopped_count=2\t"))));
+                Assert.True(PumpUntil(() => Events(Folder).Any(e => e.StartsWith("flash_batch_result\t") && e.Contains("\tstopped_count=2\t"))));
                 Assert.True(PumpUntil(() => Field<Button>(form, "btnRefresh").Enabled && Field<Button>(form, "btnStart").Enabled));
                 Assert.True(PumpUntil(() => Cell(form, 1, "colStatus") == "Stopped"));
                 Assert.Equal("Stopped", Cell(form, 0, "colStatus"));
@@ -293,7 +313,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void TheHeaderBoxTicksAllThenNoneAndARowBoxTogglesOnlyItsRow()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 Call(form, "ResetPortListForListen");
                 foreach (string port in new[] { "/tmp/x0", "/tmp/x1", "/tmp/x2" })
@@ -315,7 +335,7 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void TheLogSwitchShowsAndHidesTheLogRows()
         {
-            using (var form = NewForm(_dir))
+            using (var form = NewForm(Folder))
             {
                 var rows = Field<TableLayoutPanel>(form, "rootLayout").RowStyles;
                 Assert.Equal(0f, rows[5].Height);
@@ -331,8 +351,8 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void EachPortsLogHoldsItsRunAndThePortLogWindowShowsIt()
         {
-            using (var board = new SimBoard(_dir, "l0"))
-            using (var form = NewForm(_dir))
+            using (var board = new SimBoard(Folder, "l0"))
+            using (var form = NewForm(Folder))
             {
                 SignIn(form);
                 UsePorts(form, board);
