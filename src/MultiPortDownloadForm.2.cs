@@ -511,7 +511,8 @@ namespace WindowsFormsApplication2
             // The token only keeps the task from starting if the port is already cancelled. After
             // the task starts, cancellation is seen only through the explicit
             // IsCancellationRequested checks and through an OperationCanceledException thrown by
-            // the ISP call.
+            // the ISP call. The token is captured here because Stop All replaces the port's source.
+            CancellationToken token = info.Cts.Token;
             Task.Run(async () =>
             {
                 var portSw = System.Diagnostics.Stopwatch.StartNew();
@@ -666,7 +667,7 @@ namespace WindowsFormsApplication2
 
                     // This covers a stop pressed between task start and the long ISP call, so the
                     // port never opens a session after the user cancelled it.
-                    if (info.Cts.IsCancellationRequested)
+                    if (token.IsCancellationRequested)
                     {
                         info.UserStopped = true;
                         portStatus = "stopped";
@@ -680,7 +681,7 @@ namespace WindowsFormsApplication2
                     await info.Isp.Load_Application_File(portName, firmware, flashAddr, baudRate, eraseChecked, rstChecked);
                     // The ISP call may return normally after a cancel. Checking the token here
                     // keeps such a run from being shown as completed.
-                    if (info.Cts.IsCancellationRequested)
+                    if (token.IsCancellationRequested)
                     {
                         info.UserStopped = true;
                         portStatus = "stopped";
@@ -738,7 +739,7 @@ namespace WindowsFormsApplication2
                     SetUiBusyState(false);
                     EvaluateUiBusyState();
                 }
-            }, info.Cts.Token);
+            }, token);
         }
         // ------------------ UI helpers ------------------
         /// <summary>

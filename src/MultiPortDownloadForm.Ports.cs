@@ -15,6 +15,8 @@ namespace WindowsFormsApplication2
         private void LoadPorts(string trigger = "refresh")
         {
             dgvPorts.Rows.Clear();
+            // Clearing the rows invalidates every task's row; the ports still present get theirs back below.
+            foreach (var task in portTasks.Values) task.RowIndex = -1;
             _nextPortSeq = 1;
             int portCount = 0;
             try

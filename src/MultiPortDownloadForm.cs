@@ -392,10 +392,9 @@ namespace WindowsFormsApplication2
                 catch { }
             }
             // Each wheel event moves exactly 3 rows in the direction of Delta, whatever its size.
-            // For example, first=10 with Delta=+120 scrolls to row 7. ScrollPortsTo ignores
-            // targets out of range, so a step past the top or bottom is dropped rather than
-            // clamped.
-            ScrollPortsTo(first - Math.Sign(e.Delta) * 3);
+            // For example, first=10 with Delta=+120 scrolls to row 7. A step past the top stops at
+            // row 0; ScrollPortsTo ignores targets past the bottom.
+            ScrollPortsTo(Math.Max(0, first - Math.Sign(e.Delta) * 3));
             UpdatePortScrollBar();
             HandledMouseEventArgs handled = e as HandledMouseEventArgs;
             if (handled != null)
@@ -798,7 +797,7 @@ namespace WindowsFormsApplication2
             lock (_flowLock)
             {
                 _flowId = id;
-                _flowStartTicks = DateTime.UtcNow.Ticks;
+                Interlocked.Exchange(ref _flowStartTicks, DateTime.UtcNow.Ticks);
                 _flowPendingPorts = config.PortCount;
                 _flowSuccessCount = 0;
                 _flowFailedCount = 0;

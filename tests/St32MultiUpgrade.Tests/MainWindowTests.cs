@@ -311,6 +311,35 @@ namespace St32MultiUpgrade.Tests
         }
 
         [Fact]
+        public void StopAllWhileTheBoardSendsItsLastReplyLeavesTheRowStopped()
+        {
+            using (var board = new SimBoard(Folder, "s0"))
+            using (var form = NewForm(Folder))
+            {
+                SignIn(form);
+                UsePorts(form, board);
+                Field<ComboBox>(form, "tbFile").Text = NewFile("f.bin", SimBoard.RandomImage(8192, 3));
+                Click(form, "BtnStart_Click");
+                Stm32UartISP isp = null;
+                Assert.True(PumpUntil(() => (isp = Field<Stm32UartISP>(PortTask(form, board.Port), "Isp")) != null));
+                // The go command's second ACK is the run's last read: no stop check follows it.
+                int goReplies = 0;
+                bool stopped = false, drained = false;
+                isp.DeviceReplyObserved += reply =>
+                {
+                    if (isp.LastStage != "go" || ++goReplies != 2) return;
+                    form.Invoke((Action)(() => Call(form, "StopAll")));
+                    stopped = true;
+                };
+                // The task clears UserStopped last; the row updates it posted before that are handled before the marker.
+                Assert.True(PumpUntil(() => stopped && !Field<bool>(PortTask(form, board.Port), "UserStopped")));
+                form.BeginInvoke((Action)(() => drained = true));
+                Assert.True(PumpUntil(() => drained));
+                Assert.Equal("Stopped", Cell(form, 0, "colStatus"));
+            }
+        }
+
+        [Fact]
         public void TheHeaderBoxTicksAllThenNoneAndARowBoxTogglesOnlyItsRow()
         {
             using (var form = NewForm(Folder))
