@@ -14,20 +14,20 @@ namespace File_HexToBin.HexAndBin
 
         public List<byte> DataList { get; private set; } = new List<byte>();
 
-        public uint FlashStaraddr { get; private set; }
+        public uint FlashStartAddr { get; private set; }
 
         /// <summary>
         /// False for an unknown extension, a malformed HEX line or a bad checksum.
         /// </summary>
-        public bool Loading_OpenUpdataFile(string path)
+        public bool Loading_OpenUpdateFile(string path)
         {
             DataList = new List<byte>();
-            FlashStaraddr = 0;
+            FlashStartAddr = 0;
             string ext = (Path.GetExtension(path) ?? string.Empty).ToLowerInvariant();
             if (ext == ".bin")
             {
                 DataList.AddRange(File.ReadAllBytes(path));
-                FlashStaraddr = FlashStart;
+                FlashStartAddr = FlashStart;
                 return true;
             }
             if (ext != ".hex" && ext != ".ihex")
@@ -112,7 +112,7 @@ namespace File_HexToBin.HexAndBin
             foreach (var chunk in chunks)
                 Array.Copy(chunk.Value, 0, image, chunk.Key - low, chunk.Value.Length);
             DataList = new List<byte>(image);
-            FlashStaraddr = low;
+            FlashStartAddr = low;
             return true;
         }
     }

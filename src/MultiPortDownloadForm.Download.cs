@@ -112,11 +112,11 @@ namespace WindowsFormsApplication2
                 // When the hex/bin parser rejects the file, the raw bytes are flashed instead, at
                 // address 0 unless the user enters one. The format string records this fallback
                 // for telemetry.
-                if (hexbin.Loading_OpenUpdataFile(tbFile.Text))
+                if (hexbin.Loading_OpenUpdateFile(tbFile.Text))
                 {
                     firmwareFormat = isHexFile ? "hex" : (firmwareExt == "bin" ? "bin" : "raw");
                     firmware = hexbin.DataList.ToArray();
-                    flashAddr = hexbin.FlashStaraddr;
+                    flashAddr = hexbin.FlashStartAddr;
                     AppendLog(string.Format(T("LogLoadedHex"), firmware.Length, flashAddr.ToString("X8")));
                 }
                 else
@@ -564,7 +564,7 @@ namespace WindowsFormsApplication2
                     info.Isp.IsLogSuccess = true;
                     info.Isp.DataReceivedEnable = true;
                     info.Isp.PortStateChangedEnable = false;
-                    info.Isp.Upload_Fireware_size = firmware.Length;
+                    info.Isp.Upload_Firmware_size = firmware.Length;
                     info.Isp.IsTelemetrySentryEnabled = true;
                     info.Isp.BootPinMapping = _bootPinMapping;
                     info.Isp.DeviceReplyObserved += (replyHex) => ReportDeviceReply(portName, replyHex);

@@ -52,9 +52,9 @@ namespace WindowsFormsApplication2
 
             // Chip fields are only added when the ISP session read them. A zero PID or bootloader
             // version is treated as not read and left out of the event.
-            if (isp != null && isp.stm32_inof != null)
+            if (isp != null && isp.stm32_info != null)
             {
-                var chip = isp.stm32_inof;
+                var chip = isp.stm32_info;
                 if (chip.Pid != 0)
                 {
                     payload.Add("chip_pid");

@@ -3,7 +3,7 @@ namespace WindowsFormsApplication2
     /// <summary>
     /// Holds values read from one device; byte arrays stay null until filled.
     /// </summary>
-    public class Stm32MCU_inof
+    public class Stm32MCU_info
     {
         public bool Completion;
         public ushort FlashSize;

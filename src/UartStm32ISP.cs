@@ -143,12 +143,12 @@ namespace WindowsFormsApplication2
         public bool FullChipErase { get; set; }
         public DtrRtsMapping BootPinMapping { get; set; }
         public string LastStage { get; set; }
-        public Stm32MCU_inof stm32_inof = new Stm32MCU_inof();
+        public Stm32MCU_info stm32_info = new Stm32MCU_info();
 
         public bool IsLogSuccess { get; set; }
         public bool DataReceivedEnable { get; set; }
         public bool PortStateChangedEnable { get; set; }
-        public int Upload_Fireware_size { get; set; }
+        public int Upload_Firmware_size { get; set; }
         public bool IsTelemetrySentryEnabled { get; set; }
 
         public event Action<object> DownStartEventHandler;
@@ -216,7 +216,7 @@ namespace WindowsFormsApplication2
                 }
                 return false;
             }
-            stm32_inof = new Stm32MCU_inof();
+            stm32_info = new Stm32MCU_info();
             LastStage = null;
             _isRunDownload = true;
             _status = PortRunStatus.Downloading;
@@ -314,7 +314,7 @@ namespace WindowsFormsApplication2
             if (error == null)
             {
                 _status = PortRunStatus.Completed;
-                stm32_inof.Completion = true;
+                stm32_info.Completion = true;
                 LastStage = null;
                 _isRunDownload = false;
                 DownEndEventHandler?.Invoke(this);
@@ -394,22 +394,22 @@ namespace WindowsFormsApplication2
             int n = Read(1, 1000)[0];
             byte[] reply = Read(n + 1, 1000);
             WaitAck(1000);
-            stm32_inof.BootloaderVer = reply[0];
-            stm32_inof.Cmm_ID = reply.Skip(1).ToArray();
+            stm32_info.BootloaderVer = reply[0];
+            stm32_info.Cmm_ID = reply.Skip(1).ToArray();
 
             LastStage = "get_id";
             SendCommand(0x02);
             n = Read(1, 1000)[0];
             byte[] pid = Read(n + 1, 1000);
             WaitAck(1000);
-            stm32_inof.Pid = (ushort)((pid[0] << 8) | pid[1]);
+            stm32_info.Pid = (ushort)((pid[0] << 8) | pid[1]);
         }
 
         private void Erase(uint start, int length)
         {
             LastStage = "erase";
-            bool extended = stm32_inof.Cmm_ID.Contains((byte)0x44);
-            if (!extended && !stm32_inof.Cmm_ID.Contains((byte)0x43))
+            bool extended = stm32_info.Cmm_ID.Contains((byte)0x44);
+            if (!extended && !stm32_info.Cmm_ID.Contains((byte)0x43))
             {
                 throw new IspException("the bootloader offers no erase command");
             }
@@ -422,10 +422,10 @@ namespace WindowsFormsApplication2
                 return;
             }
 
-            int pageSize = PageSize(stm32_inof.Pid);
+            int pageSize = PageSize(stm32_info.Pid);
             if (pageSize == 0)
             {
-                throw new IspException("unknown PID 0x" + stm32_inof.Pid.ToString("X3") + ": page size unknown, use full chip erase");
+                throw new IspException("unknown PID 0x" + stm32_info.Pid.ToString("X3") + ": page size unknown, use full chip erase");
             }
             int firstPage = (int)((start - FlashBase) / pageSize);
             int lastPage = (int)((start + length - 1 - FlashBase) / pageSize);

@@ -18,7 +18,7 @@ namespace St32MultiUpgrade.Tests
         private CFileHexBin LoadHex(byte[] image, uint address)
         {
             var loader = new CFileHexBin();
-            Assert.True(loader.Loading_OpenUpdataFile(SimBoard.WriteHex(Path.Combine(Folder, "fw.hex"), image, address)));
+            Assert.True(loader.Loading_OpenUpdateFile(SimBoard.WriteHex(Path.Combine(Folder, "fw.hex"), image, address)));
             return loader;
         }
 
@@ -34,11 +34,11 @@ namespace St32MultiUpgrade.Tests
                 int lastPercent = -1;
                 isp.PropCertUploadingCallback = p => lastPercent = p;
 
-                await isp.Load_Application_File(board.Port, hex.DataList.ToArray(), hex.FlashStaraddr, 115200, false, true);
+                await isp.Load_Application_File(board.Port, hex.DataList.ToArray(), hex.FlashStartAddr, 115200, false, true);
 
                 Assert.Equal(Stm32UartISP.PortRunStatus.Completed, isp.GetCurrentStatus());
                 Assert.Equal(100, lastPercent);
-                Assert.Equal(0x410, isp.stm32_inof.Pid);
+                Assert.Equal(0x410, isp.stm32_info.Pid);
                 Assert.Equal(image, board.Flash(0x08000400, image.Length));
                 Assert.All(board.Flash(0x08000000, 0x400), b => Assert.Equal(0, b));
                 Assert.All(board.Flash(0x08001000, 0x400), b => Assert.Equal(0, b));
@@ -54,9 +54,9 @@ namespace St32MultiUpgrade.Tests
             {
                 var isp = new Stm32UartISP();
 
-                await isp.Load_Application_File(board.Port, hex.DataList.ToArray(), hex.FlashStaraddr, 115200, true, false);
+                await isp.Load_Application_File(board.Port, hex.DataList.ToArray(), hex.FlashStartAddr, 115200, true, false);
 
-                Assert.Equal(0x440, isp.stm32_inof.Pid);
+                Assert.Equal(0x440, isp.stm32_info.Pid);
                 Assert.Equal(image, board.Flash(0x08000000, image.Length));
                 Assert.All(board.Flash(0x08000000 + 5000, 128 * 1024 - 5000), b => Assert.Equal(0xFF, b));
             }

@@ -28,8 +28,8 @@ namespace St32MultiUpgrade.Tests
                 ":00000001FF\n");
             var loader = new CFileHexBin();
 
-            Assert.True(loader.Loading_OpenUpdataFile(path));
-            Assert.Equal(0x08000000u, loader.FlashStaraddr);
+            Assert.True(loader.Loading_OpenUpdateFile(path));
+            Assert.Equal(0x08000000u, loader.FlashStartAddr);
             byte[] expected = new byte[0x12];
             for (int i = 0; i < expected.Length; i++) expected[i] = 0xFF;
             new byte[] { 1, 2, 3, 4 }.CopyTo(expected, 0);
@@ -41,8 +41,8 @@ namespace St32MultiUpgrade.Tests
         [Fact]
         public void HexWithBadChecksumOrMalformedLineIsRefused()
         {
-            Assert.False(new CFileHexBin().Loading_OpenUpdataFile(Write("bad.hex", ":0400000001020304F3\n:00000001FF\n")));
-            Assert.False(new CFileHexBin().Loading_OpenUpdataFile(Write("short.ihex", ":04000000010203F2\n:00000001FF\n")));
+            Assert.False(new CFileHexBin().Loading_OpenUpdateFile(Write("bad.hex", ":0400000001020304F3\n:00000001FF\n")));
+            Assert.False(new CFileHexBin().Loading_OpenUpdateFile(Write("short.ihex", ":04000000010203F2\n:00000001FF\n")));
         }
 
         [Fact]
@@ -53,10 +53,10 @@ namespace St32MultiUpgrade.Tests
             File.WriteAllBytes(bin, bytes);
             var loader = new CFileHexBin();
 
-            Assert.True(loader.Loading_OpenUpdataFile(bin));
-            Assert.Equal(0x08000000u, loader.FlashStaraddr);
+            Assert.True(loader.Loading_OpenUpdateFile(bin));
+            Assert.Equal(0x08000000u, loader.FlashStartAddr);
             Assert.Equal(bytes, loader.DataList.ToArray());
-            Assert.False(new CFileHexBin().Loading_OpenUpdataFile(Write("fw.elf", "x")));
+            Assert.False(new CFileHexBin().Loading_OpenUpdateFile(Write("fw.elf", "x")));
         }
     }
 }
