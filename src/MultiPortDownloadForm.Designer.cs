@@ -20,14 +20,14 @@ namespace WindowsFormsApplication2
             this.lblLanguage = new Label();
             this.cmbLanguage = new RoundedComboBox();
             this.fileRow = new TableLayoutPanel();
-            this.label1 = new Label();
-            this.tbFile = new RoundedComboBox();
+            this.lblFile = new Label();
+            this.cmbFile = new RoundedComboBox();
             this.btnBrowse = new FlatButton();
             this.btnClearHistory = new FlatButton();
             this.btnConfigHelp = new FlatButton();
             this.settingsRow = new TableLayoutPanel();
             this.lblBaud = new Label();
-            this.nudBaud = new RoundedComboBox();
+            this.cmbBaud = new RoundedComboBox();
             this.lblAddr = new Label();
             this.tbAddr = new RoundedTextBox();
             this.flowCheckboxes = new FlowLayoutPanel();
@@ -226,8 +226,8 @@ namespace WindowsFormsApplication2
             this.fileRow.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             this.fileRow.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             this.fileRow.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            this.fileRow.Controls.Add(this.label1, 0, 0);
-            this.fileRow.Controls.Add(this.tbFile, 1, 0);
+            this.fileRow.Controls.Add(this.lblFile, 0, 0);
+            this.fileRow.Controls.Add(this.cmbFile, 1, 0);
             this.fileRow.Controls.Add(this.btnBrowse, 2, 0);
             this.fileRow.Controls.Add(this.btnClearHistory, 3, 0);
             this.fileRow.Controls.Add(this.btnConfigHelp, 4, 0);
@@ -237,19 +237,19 @@ namespace WindowsFormsApplication2
             this.fileRow.RowCount = 1;
             this.fileRow.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
             //
-            // label1
+            // lblFile
             //
-            this.label1.Anchor = AnchorStyles.Left;
-            this.label1.AutoSize = true;
-            this.label1.Margin = new Padding(0, 0, 6, 0);
-            this.label1.Name = "label1";
+            this.lblFile.Anchor = AnchorStyles.Left;
+            this.lblFile.AutoSize = true;
+            this.lblFile.Margin = new Padding(0, 0, 6, 0);
+            this.lblFile.Name = "lblFile";
             //
-            // tbFile
+            // cmbFile
             //
-            this.tbFile.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.tbFile.DropDownStyle = ComboBoxStyle.DropDown;
-            this.tbFile.Margin = new Padding(0, 0, 8, 0);
-            this.tbFile.Name = "tbFile";
+            this.cmbFile.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
+            this.cmbFile.DropDownStyle = ComboBoxStyle.DropDown;
+            this.cmbFile.Margin = new Padding(0, 0, 8, 0);
+            this.cmbFile.Name = "cmbFile";
             //
             // btnBrowse
             //
@@ -290,7 +290,7 @@ namespace WindowsFormsApplication2
             this.settingsRow.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 120F));
             this.settingsRow.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             this.settingsRow.Controls.Add(this.lblBaud, 0, 0);
-            this.settingsRow.Controls.Add(this.nudBaud, 1, 0);
+            this.settingsRow.Controls.Add(this.cmbBaud, 1, 0);
             this.settingsRow.Controls.Add(this.lblAddr, 2, 0);
             this.settingsRow.Controls.Add(this.tbAddr, 3, 0);
             this.settingsRow.Controls.Add(this.flowCheckboxes, 4, 0);
@@ -307,19 +307,19 @@ namespace WindowsFormsApplication2
             this.lblBaud.Margin = new Padding(0, 0, 6, 0);
             this.lblBaud.Name = "lblBaud";
             //
-            // nudBaud
+            // cmbBaud
             //
-            this.nudBaud.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.nudBaud.DropDownStyle = ComboBoxStyle.DropDown;
-            this.nudBaud.Items.AddRange(new object[] {
+            this.cmbBaud.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
+            this.cmbBaud.DropDownStyle = ComboBoxStyle.DropDown;
+            this.cmbBaud.Items.AddRange(new object[] {
             "9600",
             "19200",
             "38400",
             "57600",
             "115200"});
-            this.nudBaud.Margin = new Padding(0, 0, 16, 0);
-            this.nudBaud.Name = "nudBaud";
-            this.nudBaud.Text = "115200";
+            this.cmbBaud.Margin = new Padding(0, 0, 16, 0);
+            this.cmbBaud.Name = "cmbBaud";
+            this.cmbBaud.Text = "115200";
             //
             // lblAddr
             //

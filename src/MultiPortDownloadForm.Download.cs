@@ -91,19 +91,19 @@ namespace WindowsFormsApplication2
             }
 
             // Load firmware.
-            if (string.IsNullOrEmpty(tbFile.Text) || !File.Exists(tbFile.Text))
+            if (string.IsNullOrEmpty(cmbFile.Text) || !File.Exists(cmbFile.Text))
             {
                 MessageBox.Show(T("MsgChooseFile"), T("TitleError"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
-            AddFileHistory(tbFile.Text);
+            AddFileHistory(cmbFile.Text);
 
             byte[] firmware = null;
             uint flashAddr = 0;
             // The extension is normalised so that ".HEX" and ".hex" are treated the same. An empty
             // extension becomes "", which GetExtension returns for a file without one.
-            string firmwareExt = (Path.GetExtension(tbFile.Text) ?? string.Empty).TrimStart('.').ToLowerInvariant();
+            string firmwareExt = (Path.GetExtension(cmbFile.Text) ?? string.Empty).TrimStart('.').ToLowerInvariant();
             bool isHexFile = firmwareExt == "hex" || firmwareExt == "ihex";
             string firmwareFormat = "bin";
             try
@@ -112,7 +112,7 @@ namespace WindowsFormsApplication2
                 // When the hex/bin parser rejects the file, the raw bytes are flashed instead, at
                 // address 0 unless the user enters one. The format string records this fallback
                 // for telemetry.
-                if (hexbin.Loading_OpenUpdateFile(tbFile.Text))
+                if (hexbin.Loading_OpenUpdateFile(cmbFile.Text))
                 {
                     firmwareFormat = isHexFile ? "hex" : (firmwareExt == "bin" ? "bin" : "raw");
                     firmware = hexbin.DataList.ToArray();
@@ -122,7 +122,7 @@ namespace WindowsFormsApplication2
                 else
                 {
                     firmwareFormat = isHexFile ? "hex_raw_fallback" : "bin_raw_fallback";
-                    firmware = File.ReadAllBytes(tbFile.Text);
+                    firmware = File.ReadAllBytes(cmbFile.Text);
                     flashAddr = 0;
                     AppendLog(string.Format(T("LogLoadedRaw"), firmware.Length));
                 }
@@ -150,10 +150,10 @@ namespace WindowsFormsApplication2
 
             // The baud rate is taken from the control's text rather than its numeric value, and
             // zero or negative values are rejected.
-            if (!int.TryParse((nudBaud.Text ?? string.Empty).Trim(), out int baud) || baud <= 0)
+            if (!int.TryParse((cmbBaud.Text ?? string.Empty).Trim(), out int baud) || baud <= 0)
             {
                 MessageBox.Show(T("MsgInvalidBaud"), T("TitleError"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                nudBaud.Focus();
+                cmbBaud.Focus();
                 return;
             }
 
@@ -169,7 +169,7 @@ namespace WindowsFormsApplication2
 
             // Telemetry: flash_start (1 event per batch; port_count is the batch size).
             string portListForReport = TrimForReport(string.Join(",", selectedPorts), 500);
-            string firmwareName = Path.GetFileName(tbFile.Text) ?? string.Empty;
+            string firmwareName = Path.GetFileName(cmbFile.Text) ?? string.Empty;
             string firmwareAddrHex = "0x" + flashAddr.ToString("X8");
             var cfg = new FlowConfig
             {
@@ -190,7 +190,7 @@ namespace WindowsFormsApplication2
             long bytes = 0;
             // This is the size of the file on disk, which can differ from the flashed byte count
             // (firmware_size) after a hex file is parsed. It stays 0 if the file cannot be read.
-            try { bytes = new FileInfo(tbFile.Text).Length; } catch { }
+            try { bytes = new FileInfo(cmbFile.Text).Length; } catch { }
             TrackEvent("flash_start", new[]{
                 "flow_id", flowId,
                 "firmware_name", firmwareName,
@@ -542,7 +542,7 @@ namespace WindowsFormsApplication2
                     // and does not stop the flow; the init check below decides whether the port
                     // aborts.
                     if (TryGetFileReadError(initInfo, out frErr))
-                        ReportError("FileParse", firmware == null || firmware.Length == 0, Path.GetFileName(tbFile.Text) ?? tbFile.Text ?? string.Empty);
+                        ReportError("FileParse", firmware == null || firmware.Length == 0, Path.GetFileName(cmbFile.Text) ?? cmbFile.Text ?? string.Empty);
                     // Initialisation counts as successful only when the error code is a CErr_Init
                     // and its numeric value is 0. Any other error type, including a file-read
                     // error, fails the port.
@@ -1117,9 +1117,9 @@ namespace WindowsFormsApplication2
             btnConfigHelp.Enabled = !busy;
             btnRefresh.Enabled = !busy;
             btnListen.Enabled = !busy;
-            nudBaud.Enabled = !busy;
+            cmbBaud.Enabled = !busy;
             tbAddr.Enabled = !busy;
-            tbFile.Enabled = !busy;
+            cmbFile.Enabled = !busy;
             chkAutoRestart.Enabled = !busy;
             chkFullErase.Enabled = !busy;
             // Start stays disabled while the user is logged out, even when no port is busy.

@@ -181,7 +181,7 @@ namespace WindowsFormsApplication2
                 dlg.Filter = "Firmware files (*.bin;*.hex;*.ihex)|*.bin;*.hex;*.ihex|All files (*.*)|*.*";
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    tbFile.Text = dlg.FileName;
+                    cmbFile.Text = dlg.FileName;
                     AddFileHistory(dlg.FileName);
                 }
             }
@@ -222,8 +222,8 @@ namespace WindowsFormsApplication2
                 {
                     System.IO.File.Delete(_historyFilePath);
                 }
-                tbFile.Items.Clear();
-                tbFile.Text = string.Empty;
+                cmbFile.Items.Clear();
+                cmbFile.Text = string.Empty;
                 AppendLog(T("MsgHistoryCleared"));
             }
             catch (Exception ex)

@@ -357,7 +357,7 @@ namespace WindowsFormsApplication2
             lblLogTitle.Text = T("SectionLog");
             chkShowLog.Text = T("SectionLog");
             lblLanguage.Text = T("Lang") + ":";
-            label1.Text = T("File") + ":";
+            lblFile.Text = T("File") + ":";
             btnBrowse.Text = T("Browse");
             btnClearHistory.Text = T("ClearHistory");
             btnConfigHelp.Text = T("ConfigHelp");
@@ -605,7 +605,7 @@ namespace WindowsFormsApplication2
         {
             string baudText = GetSavedSetting("Baud");
             if (!string.IsNullOrWhiteSpace(baudText))
-                nudBaud.Text = baudText;
+                cmbBaud.Text = baudText;
             string addrText = GetSavedSetting("FlashAddr");
             // An empty saved address is still applied, unlike an empty baud, which keeps the
             // control's current value.
@@ -620,7 +620,7 @@ namespace WindowsFormsApplication2
         {
             string savedFirmware = GetSavedSetting("Firmware");
             if (savedFirmware != null)
-                tbFile.Text = savedFirmware;
+                cmbFile.Text = savedFirmware;
         }
 
         private void SaveSettings()
@@ -630,8 +630,8 @@ namespace WindowsFormsApplication2
                 var lines = new List<string>
                 {
                     "Language=" + GetLanguageSettingKey(_languageChoice),
-                    "Firmware=" + (tbFile.Text ?? string.Empty),
-                    "Baud=" + (nudBaud.Text ?? string.Empty),
+                    "Firmware=" + (cmbFile.Text ?? string.Empty),
+                    "Baud=" + (cmbBaud.Text ?? string.Empty),
                     "FlashAddr=" + (tbAddr.Text ?? string.Empty),
                     "AutoRestart=" + (chkAutoRestart.Checked ? "true" : "false"),
                     "BootPinMapping=" + _bootPinMapping.ToString()
@@ -701,7 +701,7 @@ namespace WindowsFormsApplication2
         {
             try
             {
-                tbFile.Items.Clear();
+                cmbFile.Items.Clear();
                 if (!File.Exists(_historyFilePath))
                     return;
 
@@ -713,9 +713,9 @@ namespace WindowsFormsApplication2
                     .Take(MaxHistoryCount)
                     .ToArray();
 
-                tbFile.Items.AddRange(records);
+                cmbFile.Items.AddRange(records);
                 if (records.Length > 0)
-                    tbFile.Text = records[0];
+                    cmbFile.Text = records[0];
             }
             catch (Exception ex)
             {
@@ -748,9 +748,9 @@ namespace WindowsFormsApplication2
                     Directory.CreateDirectory(dir);
 
                 File.WriteAllLines(_historyFilePath, records);
-                tbFile.Items.Clear();
-                tbFile.Items.AddRange(records.ToArray());
-                tbFile.Text = filePath;
+                cmbFile.Items.Clear();
+                cmbFile.Items.AddRange(records.ToArray());
+                cmbFile.Text = filePath;
             }
             catch (Exception ex)
             {

@@ -70,14 +70,14 @@ namespace WindowsFormsApplication2
         private Label lblLanguage;
         private RoundedComboBox cmbLanguage;
         private TableLayoutPanel fileRow;
-        private Label label1;
-        private RoundedComboBox tbFile;
+        private Label lblFile;
+        private RoundedComboBox cmbFile;
         private FlatButton btnBrowse;
         private FlatButton btnClearHistory;
         private FlatButton btnConfigHelp;
         private TableLayoutPanel settingsRow;
         private Label lblBaud;
-        private RoundedComboBox nudBaud;
+        private RoundedComboBox cmbBaud;
         private Label lblAddr;
         private RoundedTextBox tbAddr;
         private FlowLayoutPanel flowCheckboxes;
@@ -183,7 +183,7 @@ namespace WindowsFormsApplication2
 
             tbAddr.ApplyDpiLayout();
 
-            foreach (RoundedComboBox combo in new[] { cmbLanguage, tbFile, nudBaud })
+            foreach (RoundedComboBox combo in new[] { cmbLanguage, cmbFile, cmbBaud })
             {
                 HookComboToCell(combo);
             }
@@ -456,35 +456,35 @@ namespace WindowsFormsApplication2
                 return;
             }
 
-            if (tbFile != null)
+            if (cmbFile != null)
             {
                 // Placing the caret at the end with no selection removes the highlight the combo
                 // text gets when it first receives focus.
-                tbFile.SelectionStart = tbFile.Text.Length;
-                tbFile.SelectionLength = 0;
+                cmbFile.SelectionStart = cmbFile.Text.Length;
+                cmbFile.SelectionLength = 0;
             }
 
-            if (nudBaud != null)
+            if (cmbBaud != null)
             {
-                nudBaud.SelectionStart = nudBaud.Text.Length;
-                nudBaud.SelectionLength = 0;
+                cmbBaud.SelectionStart = cmbBaud.Text.Length;
+                cmbBaud.SelectionLength = 0;
             }
         }
         private void InitializeVisualStyle()
         {
             BackColor = UiTheme.WindowBack;
             Font = UiTheme.CreateFont();
-            label1.ForeColor = UiTheme.TextSecondary;
+            lblFile.ForeColor = UiTheme.TextSecondary;
             lblBaud.ForeColor = UiTheme.TextSecondary;
             lblAddr.ForeColor = UiTheme.TextSecondary;
             lblLanguage.ForeColor = UiTheme.TextSecondary;
             chkShowLog.ForeColor = UiTheme.TextSecondary;
             chkFullErase.ForeColor = UiTheme.TextSecondary;
             chkAutoRestart.ForeColor = UiTheme.TextSecondary;
-            tbFile.BackColor = UiTheme.InputBack;
-            tbFile.ForeColor = UiTheme.TextPrimary;
-            nudBaud.BackColor = UiTheme.InputBack;
-            nudBaud.ForeColor = UiTheme.TextPrimary;
+            cmbFile.BackColor = UiTheme.InputBack;
+            cmbFile.ForeColor = UiTheme.TextPrimary;
+            cmbBaud.BackColor = UiTheme.InputBack;
+            cmbBaud.ForeColor = UiTheme.TextPrimary;
             cmbLanguage.BackColor = UiTheme.InputBack;
             cmbLanguage.ForeColor = UiTheme.TextPrimary;
             tbAddr.ForeColor = UiTheme.TextPrimary;

@@ -72,7 +72,7 @@ namespace St32MultiUpgrade.Tests
             {
                 SignIn(form);
                 UsePorts(form, board0, board1);
-                Field<ComboBox>(form, "tbFile").Text = SimBoard.WriteHex(Path.Combine(Folder, "app.hex"), image, 0x08000000);
+                Field<ComboBox>(form, "cmbFile").Text = SimBoard.WriteHex(Path.Combine(Folder, "app.hex"), image, 0x08000000);
 
                 StartAndWait(form);
 
@@ -96,12 +96,12 @@ namespace St32MultiUpgrade.Tests
             using (var board = new SimBoard(Folder, "ttyUSB97", "", "/dev"))
             using (var form = NewForm(Folder))
             {
-                Assert.Equal("57600", Field<ComboBox>(form, "nudBaud").Text);
+                Assert.Equal("57600", Field<ComboBox>(form, "cmbBaud").Text);
                 Assert.Equal("8000400", Field<TextBox>(form, "tbAddr").Text);
                 Assert.False(Field<CheckBox>(form, "chkAutoRestart").Checked);
                 Assert.Equal(DtrRtsMapping.Swapped, Field<DtrRtsMapping>(form, "_bootPinMapping"));
-                Assert.Equal(2, Field<ComboBox>(form, "tbFile").Items.Count);
-                Assert.Equal(firmware, Field<ComboBox>(form, "tbFile").Text);
+                Assert.Equal(2, Field<ComboBox>(form, "cmbFile").Items.Count);
+                Assert.Equal(firmware, Field<ComboBox>(form, "cmbFile").Text);
                 Assert.Contains("/dev/ttyUSB97", Ports(form));
                 AssertNumberedFromOne(form);
             }
@@ -175,7 +175,7 @@ namespace St32MultiUpgrade.Tests
         {
             using (var form = NewForm(Folder))
             {
-                var files = Field<ComboBox>(form, "tbFile");
+                var files = Field<ComboBox>(form, "cmbFile");
                 string[] paths = Enumerable.Range(0, 12).Select(i => NewFile("fw" + i + ".bin")).ToArray();
                 foreach (string path in paths)
                     Call(form, "AddFileHistory", path);
@@ -201,10 +201,10 @@ namespace St32MultiUpgrade.Tests
             string firmware = NewFile("c.hex");
             using (var form = NewForm(Folder))
             {
-                Field<ComboBox>(form, "nudBaud").Text = "38400";
+                Field<ComboBox>(form, "cmbBaud").Text = "38400";
                 Field<TextBox>(form, "tbAddr").Text = "8001000";
                 Field<CheckBox>(form, "chkAutoRestart").Checked = false;
-                Field<ComboBox>(form, "tbFile").Text = firmware;
+                Field<ComboBox>(form, "cmbFile").Text = firmware;
                 typeof(MultiPortDownloadForm).GetField("_bootPinMapping", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, DtrRtsMapping.None);
                 form.Close();
             }
@@ -212,10 +212,10 @@ namespace St32MultiUpgrade.Tests
                 File.ReadAllLines(SettingsFile));
             using (var form = NewForm(Folder))
             {
-                Assert.Equal("38400", Field<ComboBox>(form, "nudBaud").Text);
+                Assert.Equal("38400", Field<ComboBox>(form, "cmbBaud").Text);
                 Assert.Equal("8001000", Field<TextBox>(form, "tbAddr").Text);
                 Assert.False(Field<CheckBox>(form, "chkAutoRestart").Checked);
-                Assert.Equal(firmware, Field<ComboBox>(form, "tbFile").Text);
+                Assert.Equal(firmware, Field<ComboBox>(form, "cmbFile").Text);
                 Assert.Equal(DtrRtsMapping.None, Field<DtrRtsMapping>(form, "_bootPinMapping"));
             }
 
@@ -251,7 +251,7 @@ namespace St32MultiUpgrade.Tests
                 Assert.True(savedWhileOpen);
 
                 UsePorts(form, board);
-                Field<ComboBox>(form, "tbFile").Text = NewFile("d.bin", SimBoard.RandomImage(1024, 5));
+                Field<ComboBox>(form, "cmbFile").Text = NewFile("d.bin", SimBoard.RandomImage(1024, 5));
                 StartAndWait(form);
 
                 var isp = Field<Stm32UartISP>(PortTask(form, board.Port), "Isp");
@@ -268,7 +268,7 @@ namespace St32MultiUpgrade.Tests
             {
                 SignIn(form);
                 UsePorts(form, board);
-                Field<ComboBox>(form, "tbFile").Text = NewFile("e.bin", image);
+                Field<ComboBox>(form, "cmbFile").Text = NewFile("e.bin", image);
                 var address = Field<TextBox>(form, "tbAddr");
 
                 address.Text = "8000800";
@@ -292,7 +292,7 @@ namespace St32MultiUpgrade.Tests
             {
                 SignIn(form);
                 UsePorts(form, board0, board1);
-                Field<ComboBox>(form, "tbFile").Text = NewFile("f.bin", SimBoard.RandomImage(32768, 7));
+                Field<ComboBox>(form, "cmbFile").Text = NewFile("f.bin", SimBoard.RandomImage(32768, 7));
                 Click(form, "BtnStart_Click");
                 Assert.True(PumpUntil(() => Cell(form, 0, "colProgress") != "0%" && Cell(form, 1, "colProgress") != "0%"));
                 Assert.False(Field<Button>(form, "btnRefresh").Enabled);
@@ -318,7 +318,7 @@ namespace St32MultiUpgrade.Tests
             {
                 SignIn(form);
                 UsePorts(form, board);
-                Field<ComboBox>(form, "tbFile").Text = NewFile("f.bin", SimBoard.RandomImage(8192, 3));
+                Field<ComboBox>(form, "cmbFile").Text = NewFile("f.bin", SimBoard.RandomImage(8192, 3));
                 Click(form, "BtnStart_Click");
                 Stm32UartISP isp = null;
                 Assert.True(PumpUntil(() => (isp = Field<Stm32UartISP>(PortTask(form, board.Port), "Isp")) != null));
@@ -385,7 +385,7 @@ namespace St32MultiUpgrade.Tests
             {
                 SignIn(form);
                 UsePorts(form, board);
-                Field<ComboBox>(form, "tbFile").Text = NewFile("g.bin", SimBoard.RandomImage(4096, 8));
+                Field<ComboBox>(form, "cmbFile").Text = NewFile("g.bin", SimBoard.RandomImage(4096, 8));
                 StartAndWait(form);
 
                 string log = string.Join("\n", Field<System.Collections.Generic.List<string>>(PortTask(form, board.Port), "Logs"));
