@@ -522,22 +522,22 @@ namespace WindowsFormsApplication2
                 {
                     AppendLog($"[{portName}] Firmware: {firmware.Length} bytes");
 
-                    Stm32UartISP.ISP.Stm32Error.ErrorInfo initInfo = Stm32UartISP.ISP.Stm32Error.ErrorDMP.CreateSuccessInfo("Stm32UartISP: Initialized (" + portName + ")");
+                    Stm32UartISP.ISP.Stm32Error.ErrorInfo initInfo = Stm32UartISP.ISP.Stm32Error.ErrorInfoFactory.CreateSuccessInfo("Stm32UartISP: Initialized (" + portName + ")");
                     try
                     {
-                        initInfo = Stm32UartISP.ISP.ERR001_TEST.Initialize_Val_V2(portName);
+                        initInfo = Stm32UartISP.ISP.Client.CheckPortOpens(portName);
                     }
                     catch (Exception exInit)
                     {
                         initInfo = new Stm32UartISP.ISP.Stm32Error.ErrorInfo
                         {
-                            Error_code = new Stm32UartISP.ISP.ERR001_TEST.CErr_Init(),
+                            Error_code = new Stm32UartISP.ISP.Client.CErr_Init(),
                             extra_info = exInit.Message,
-                            extra_num = (int)Stm32UartISP.ISP.ERR001_TEST.CErr_Init.Err_Initial.OPEN_PORT_FAILED,
+                            extra_num = (int)Stm32UartISP.ISP.Client.CErr_Init.Err_Initial.OPEN_PORT_FAILED,
                             Command = Stm32UartISP.ISP.Stm32Error.CommandType.NONE
                         };
                     }
-                    Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead frErr;
+                    Stm32UartISP.ISP.Client.CErr_File_Read.Err_FileRead frErr;
                     // A file-read error reported by the ISP initialisation is only reported here
                     // and does not stop the flow; the init check below decides whether the port
                     // aborts.
@@ -546,7 +546,7 @@ namespace WindowsFormsApplication2
                     // Initialisation counts as successful only when the error code is a CErr_Init
                     // and its numeric value is 0. Any other error type, including a file-read
                     // error, fails the port.
-                    if (initInfo.Error_code.GetType() != typeof(Stm32UartISP.ISP.ERR001_TEST.CErr_Init) || (int)initInfo.Error_code != 0)
+                    if (initInfo.Error_code.GetType() != typeof(Stm32UartISP.ISP.Client.CErr_Init) || (int)initInfo.Error_code != 0)
                     {
                         AppendLog("[" + portName + "] " + string.Format(T("LogInitFailed"), initInfo.extra_info));
                         portStatus = "failed";
@@ -560,7 +560,7 @@ namespace WindowsFormsApplication2
 
                     // A new ISP object is created for every run, so callbacks from a previous run
                     // on this port are never attached to it.
-                    info.Isp = new Stm32UartISP.ISP.ERR001_TEST();
+                    info.Isp = new Stm32UartISP.ISP.Client();
                     info.Isp.IsLogSuccess = true;
                     info.Isp.DataReceivedEnable = true;
                     info.Isp.PortStateChangedEnable = false;
@@ -568,7 +568,7 @@ namespace WindowsFormsApplication2
                     info.Isp.IsTelemetrySentryEnabled = true;
                     info.Isp.BootPinMapping = _bootPinMapping;
                     info.Isp.DeviceReplyObserved += (replyHex) => ReportDeviceReply(portName, replyHex);
-                    info.Isp.PropCertUploadingCallback = (percent) =>
+                    info.Isp.UploadingCallback = (percent) =>
                     {
                         // Percent is clamped to 0..100 because the ISP value is drawn directly
                         // into the progress cell and used for bucketing. For example, -5 becomes 0
@@ -595,7 +595,7 @@ namespace WindowsFormsApplication2
                         }
                         catch { }
                     };
-                    info.Isp.PropCertUploadedBytesCallback = (uploadedBytes) =>
+                    info.Isp.UploadedBytesCallback = (uploadedBytes) =>
                     {
                         try
                         {
@@ -614,7 +614,7 @@ namespace WindowsFormsApplication2
                         }
                         catch { }
                     };
-                    info.Isp.PropCertCompletedCallback = (_) =>
+                    info.Isp.CompletedCallback = (_) =>
                     {
                         // A completion that arrives after the user pressed stop is not recorded as
                         // a success. The row shows Stopped instead, and no result_success event is
@@ -643,7 +643,7 @@ namespace WindowsFormsApplication2
                         catch { }
                         EvaluateUiBusyState();
                     };
-                    info.Isp.PropCertStopCallback = (_) =>
+                    info.Isp.StopCallback = (_) =>
                     {
                         // The stop callback also fires for stops the user did not request. Those
                         // leave the row Idle and record no stopped result.
@@ -790,10 +790,10 @@ namespace WindowsFormsApplication2
             UpdateRowStatus(row, GetStatusText(status), percent);
         }
 
-        private static bool TryGetFileReadError(Stm32UartISP.ISP.Stm32Error.ErrorInfo info, out Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead error)
+        private static bool TryGetFileReadError(Stm32UartISP.ISP.Stm32Error.ErrorInfo info, out Stm32UartISP.ISP.Client.CErr_File_Read.Err_FileRead error)
         {
-            var code = info == null ? null : info.Error_code as Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read;
-            error = code == null ? default(Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead) : (Stm32UartISP.ISP.ERR001_TEST.CErr_File_Read.Err_FileRead)(int)code;
+            var code = info == null ? null : info.Error_code as Stm32UartISP.ISP.Client.CErr_File_Read;
+            error = code == null ? default(Stm32UartISP.ISP.Client.CErr_File_Read.Err_FileRead) : (Stm32UartISP.ISP.Client.CErr_File_Read.Err_FileRead)(int)code;
             return code != null;
         }
 

@@ -55,16 +55,16 @@ namespace WindowsFormsApplication2
                     public CommandType Command;
                 }
 
-                public static class ErrorDMP
+                public static class ErrorInfoFactory
                 {
                     public static ErrorInfo CreateSuccessInfo(string text)
                     {
-                        return new ErrorInfo { Error_code = new ERR001_TEST.CErr_Init(), extra_info = text };
+                        return new ErrorInfo { Error_code = new Client.CErr_Init(), extra_info = text };
                     }
                 }
             }
 
-            public class ERR001_TEST : Stm32UartISP
+            public class Client : Stm32UartISP
             {
                 public class CErr_Init : Stm32Error.ErrorCode
                 {
@@ -95,7 +95,7 @@ namespace WindowsFormsApplication2
                 }
 
                 // Only proves the port can be opened; the port is closed again at once.
-                public static Stm32Error.ErrorInfo Initialize_Val_V2(string portName)
+                public static Stm32Error.ErrorInfo CheckPortOpens(string portName)
                 {
                     try
                     {
@@ -103,7 +103,7 @@ namespace WindowsFormsApplication2
                         {
                             sp.Open();
                         }
-                        return Stm32Error.ErrorDMP.CreateSuccessInfo("Stm32UartISP: Initialized (" + portName + ")");
+                        return Stm32Error.ErrorInfoFactory.CreateSuccessInfo("Stm32UartISP: Initialized (" + portName + ")");
                     }
                     catch (Exception ex)
                     {
@@ -157,10 +157,10 @@ namespace WindowsFormsApplication2
         public event Action<object> DownEndEventHandler;
         public event Action<string> DeviceReplyObserved;
 
-        public Action<int> PropCertUploadingCallback;
-        public Action<long> PropCertUploadedBytesCallback;
-        public Action<object> PropCertCompletedCallback;
-        public Action<object> PropCertStopCallback;
+        public Action<int> UploadingCallback;
+        public Action<long> UploadedBytesCallback;
+        public Action<object> CompletedCallback;
+        public Action<object> StopCallback;
 
         public bool IsRunDownload
         {
@@ -232,8 +232,8 @@ namespace WindowsFormsApplication2
             Action<object, string> onError = (s, message) => error = message;
             Action<object, uint, uint, string> onChange = (s, all, now, message) =>
             {
-                PropCertUploadingCallback?.Invoke((int)(now * 100L / all));
-                PropCertUploadedBytesCallback?.Invoke(now);
+                UploadingCallback?.Invoke((int)(now * 100L / all));
+                UploadedBytesCallback?.Invoke(now);
             };
             DownErrorEventHandler += onError;
             DownChangeEventHandler += onChange;
@@ -256,12 +256,12 @@ namespace WindowsFormsApplication2
             }
             if (_status == PortRunStatus.Completed)
             {
-                PropCertCompletedCallback?.Invoke(this);
+                CompletedCallback?.Invoke(this);
                 return;
             }
             if (_status == PortRunStatus.Stopped)
             {
-                PropCertStopCallback?.Invoke(this);
+                StopCallback?.Invoke(this);
                 throw new OperationCanceledException();
             }
             throw new InvalidOperationException(error ?? "upgrade failed");

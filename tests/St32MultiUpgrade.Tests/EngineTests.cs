@@ -32,7 +32,7 @@ namespace St32MultiUpgrade.Tests
             {
                 var isp = new Stm32UartISP();
                 int lastPercent = -1;
-                isp.PropCertUploadingCallback = p => lastPercent = p;
+                isp.UploadingCallback = p => lastPercent = p;
 
                 await isp.Load_Application_File(board.Port, hex.DataList.ToArray(), hex.FlashStartAddr, 115200, false, true);
 
@@ -85,8 +85,8 @@ namespace St32MultiUpgrade.Tests
             {
                 var isp = new Stm32UartISP();
                 bool stopCallback = false;
-                isp.PropCertStopCallback = _ => stopCallback = true;
-                isp.PropCertUploadingCallback = p => isp.IsRunDownload = false;
+                isp.StopCallback = _ => stopCallback = true;
+                isp.UploadingCallback = p => isp.IsRunDownload = false;
 
                 await Assert.ThrowsAnyAsync<OperationCanceledException>(
                     () => isp.Load_Application_File(board.Port, SimBoard.RandomImage(8192, 3), 0x08000000, 115200, false, false));
