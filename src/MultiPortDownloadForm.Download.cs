@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using System.Diagnostics;
 using System.Globalization;
-using File_HexToBin.HexAndBin;
 
 namespace WindowsFormsApplication2
 {
@@ -591,7 +587,7 @@ namespace WindowsFormsApplication2
                             else if (clamped >= 50) bucket = 50;
                             else if (clamped >= 25) bucket = 25;
                             else bucket = 0;
-                            TrackProgress(flowId, portName, bucket, (info != null && info.TotalBytes > 0) ? (long)info.TotalBytes : (long?)null);
+                            TrackProgress(flowId, portName, bucket, (info != null && info.TotalBytes > 0) ? info.TotalBytes : null);
                         }
                         catch { }
                     };
@@ -662,8 +658,6 @@ namespace WindowsFormsApplication2
                     SetUiBusyState(true);
                     UpdateRowStatus(info.RowIndex, Stm32UartISP.PortRunStatus.Downloading);
                     UpdateRowError(info.RowIndex, "");
-                    bool eraseChecked = fullErase;
-                    bool rstChecked  = autoRestart;
 
                     // This covers a stop pressed between task start and the long ISP call, so the
                     // port never opens a session after the user cancelled it.
@@ -678,7 +672,7 @@ namespace WindowsFormsApplication2
                     }
 
                     AppendLog($"[{portName}] Loading program...");
-                    await info.Isp.Load_Application_File(portName, firmware, flashAddr, baudRate, eraseChecked, rstChecked);
+                    await info.Isp.Load_Application_File(portName, firmware, flashAddr, baudRate, fullErase, autoRestart);
                     // The ISP call may return normally after a cancel. Checking the token here
                     // keeps such a run from being shown as completed.
                     if (token.IsCancellationRequested)

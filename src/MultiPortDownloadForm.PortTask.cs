@@ -1,20 +1,14 @@
 using OrderPaySys.Sdk;
-using OrderPaySys.Sdk.Ui;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.IO.Ports;
-using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
-using St32MultiUpgrade.Properties;
 using System.Security.Principal;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
-using WindowsFormsApplication2; // 复用 UartStm32ISP.cs
 namespace WindowsFormsApplication2
 {
     public partial class MultiPortDownloadForm : Form

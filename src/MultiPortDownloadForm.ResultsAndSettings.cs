@@ -443,7 +443,7 @@ namespace WindowsFormsApplication2
 
         private void LnkFooterSupport_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenExternalTarget("mailto:support@zalvoria.com");
+            OpenExternalTarget("mailto:" + SupportEmail);
         }
 
         private static void OpenExternalTarget(string target)
@@ -539,11 +539,11 @@ namespace WindowsFormsApplication2
             // height takes the space back when the log is hidden.
             RowStyle titleRow = rootLayout.RowStyles[4];
             titleRow.SizeType = SizeType.Absolute;
-            titleRow.Height = show ? UiTheme.Scale(32) : 0;
+            titleRow.Height = show ? UiTheme.Scale(LogTitleRowHeight) : 0;
 
             RowStyle logRow = rootLayout.RowStyles[5];
             logRow.SizeType = SizeType.Absolute;
-            logRow.Height = show ? UiTheme.Scale(154) : 0;
+            logRow.Height = show ? UiTheme.Scale(LogCardRowHeight) : 0;
 
             if (show)
                 BeginInvokeDeferred(new Action(UpdateLogScrollBar));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -17,8 +16,8 @@ namespace WindowsFormsApplication2
         private const string SiteLabel = "www.zalvoria.com";
         private readonly ToolTip addrToolTip = new ToolTip();
         private DtrRtsMapping _bootPinMapping;
-        private const float LogTitleRowHeight = 32f;
-        private const float LogCardRowHeight = 154f;
+        private const int LogTitleRowHeight = 32;
+        private const int LogCardRowHeight = 154;
         private readonly ToolTip footerToolTip = new ToolTip();
         /// <summary>
         /// Port names are compared ignoring case, so "COM3" and "com3" refer to the same task.

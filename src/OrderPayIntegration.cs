@@ -1,8 +1,6 @@
 using System;
-using System.Net.Http;
 using System.Windows.Forms;
 using OrderPaySys.Sdk;
-using OrderPaySys.Sdk.Ui;
 
 namespace WindowsFormsApplication2
 {
